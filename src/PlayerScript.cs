@@ -297,13 +297,13 @@ public class PlayerScript : MonoBehaviour
 			jetpackRunning = false;
 		}
 		
-		// 9.4 is a hard ceiling. The player is pinned there with a small upward speed so thrust
-		// cannot push them above it.
+		// 9.4 is a hard ceiling. The player is pinned there with no upward speed so thrust
+		// cannot push them above it, and gravity takes them down once thrust stops.
 		if(transform.position.y >= 9.4f)
 		{
 			if(rigidbody2D.velocity.y >= 0)
 			{
-				rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 1);
+				rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0);
 				transform.position = new Vector2(transform.position.x, 9.4f);
 			}
 		}
