@@ -1,5 +1,4 @@
-// Stand-in for 2D Toolkit's sprite, animator, camera and text mesh: each keeps what it was told
-// to show. Nothing is drawn.
+// Stand-in for 2D Toolkit's sprite, animator, camera and text mesh. Nothing is drawn.
 using UnityEngine;
 
 public class tk2dSprite : MonoBehaviour {
@@ -11,24 +10,14 @@ public class tk2dSprite : MonoBehaviour {
 	}
 }
 
-public class tk2dSpriteAnimator : MonoBehaviour {
-	public string clipName;
-	public bool Playing;
+public class tk2dSpriteAnimator : MonoBehaviour {						// plays clips; nothing is drawn
+	public void Play() { }
 
-	public void Play() {
-		Playing = true;
-	}
+	public void Play(string name) { }
 
-	public void Play(string name) {
-		clipName = name;
-		Playing = true;
-	}
+	public void Stop() { }
 
-	public void Stop() {
-		Playing = false;
-	}
-
-	public void SetFrame(int frame) { }							// shows that frame of the clip
+	public void SetFrame(int frame) { }
 }
 
 public class tk2dCamera : MonoBehaviour {
